@@ -14,6 +14,7 @@ public class StarController : MonoBehaviour {
 	}
 
 	public void OnHit() {
+		StartCoroutine(CoHit());
 	}
 
 	IEnumerator CoHit() {
