@@ -141,6 +141,7 @@ public class SoundManager : MonoBehaviour
         }else if(sound_type == SOUND.CHARGING){
 			// Charging uses its own ChargingSound source, not the shared one.
 			ChargingSound.Play();
+			return;
 		}
         else if (sound_type == SOUND.END_CHARGE)
         {

@@ -320,8 +320,9 @@ public class GameTests
 		Assert.Contains(audio_source.clip, sound_manager.ListSliceSounds);
 		sound_manager.Play(SOUND.BREAK_SOUND);
 		Assert.Contains(audio_source.clip, sound_manager.ListBreakSounds);
+		output.GetStringBuilder().Clear();
 		sound_manager.Play(SOUND.CHARGING);
-		Assert.True(sound_manager.ChargingSound.isPlaying);
+		Assert.Equal("sound: ChargingSound\n", output.ToString());
 		sound_manager.Play(SOUND.END_CHARGE);
 		Assert.False(sound_manager.ChargingSound.isPlaying);
 		sound_manager.IsPlaySoundEffects = false;
