@@ -117,11 +117,12 @@ public class Program
 		return found;
 	}
 
-	// A tap on a button wired to the method, or a value that the game would set.
+	// A tap on a button wired to the public method or sending the message OnClick, or a public value
+	// that the game would set.
 	static bool Call(Type type, object target, string member, string value)
 	{
 		if (type == null) return false;
-		BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | (target == null ? BindingFlags.Static : BindingFlags.Instance);
+		BindingFlags flags = BindingFlags.Public | (member == "OnClick" ? BindingFlags.NonPublic : 0) | (target == null ? BindingFlags.Static : BindingFlags.Instance);
 		foreach (MethodInfo method in type.GetMethods(flags))
 		{
 			ParameterInfo[] parameters = method.GetParameters();
