@@ -96,15 +96,12 @@ public class Program
 		string value = words.Length > 2 ? words[2] : null;
 		GameObject target = null;
 		foreach (GameObject root in Engine.ListRoots) target = target ?? Find(root, words[0]);
-		if (target == null)
-		{
-			// No such object: the static method of that class, standing for the game screen.
-			if (Call(Type.GetType(words[0]), null, words[1], value)) return;
-		}
-		else
+		if (target != null)
 		{
 			foreach (Component component in target.ListComponents) if (Call(component.GetType(), component, words[1], value)) return;
 		}
+		// No such object, or no such member on it: the static method of that class, standing for the game screen.
+		if (Call(Type.GetType(words[0]), null, words[1], value)) return;
 		Console.WriteLine("nothing answers " + words[0] + " " + words[1]);
 	}
 

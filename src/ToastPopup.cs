@@ -11,10 +11,11 @@ public class ToastPopup : MonoBehaviour
 	
 	public TweenPosition ContentTween;
 	public UILabel lblMessage;
+	Coroutine showCoroutine;
 
 	/// <summary>
 	/// The toast object is created once and reused; later calls only reactivate it and restart the
-	/// animation.
+	/// animation, stopping the earlier toast's so that it cannot hide the new one.
 	/// </summary>
 	public static void Show(string message) 
 	{
@@ -29,7 +30,9 @@ public class ToastPopup : MonoBehaviour
 		Instance.gameObject.SetActive(true);
 		// Runs on GameManager rather than the toast, which is inactive until the line above and is
 		// later deactivated by Hide.
-		GameManager.Instance.StartCoroutine(Instance.CoShow(message));
+		if (Instance.showCoroutine != null)
+			GameManager.Instance.StopCoroutine(Instance.showCoroutine);
+		Instance.showCoroutine = GameManager.Instance.StartCoroutine(Instance.CoShow(message));
 	}
 	
 	/// <summary>

@@ -171,7 +171,16 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public void StartCoroutine(IEnumerator routine) { Engine.StartCoroutine(this, routine); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+		public void StopCoroutine(Coroutine routine) { routine.stopped = true; }
+	}
+
+	public class Coroutine
+	{
+		internal MonoBehaviour owner;
+		internal IEnumerator routine;
+		internal float wake;
+		internal bool stopped;
 	}
 
 	public class MeshRenderer : Component { public Material material; }
@@ -256,13 +265,6 @@ namespace UnityEngine
 	/// </summary>
 	public static class Engine
 	{
-		class Coroutine
-		{
-			internal MonoBehaviour owner;
-			internal IEnumerator routine;
-			internal float wake;
-		}
-
 		public static List<GameObject> ListRoots = new List<GameObject>();
 		static List<Coroutine> ListCoroutines = new List<Coroutine>();
 		static int frames;
@@ -294,10 +296,11 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			var coroutine = new Coroutine { owner = owner, routine = routine };
 			if (Step(coroutine)) ListCoroutines.Add(coroutine);
+			return coroutine;
 		}
 
 		static bool Step(Coroutine coroutine)
@@ -324,7 +327,7 @@ namespace UnityEngine
 			foreach (Behaviour behaviour in list) if (Live(behaviour)) Send(behaviour, "Update");
 			foreach (Coroutine coroutine in ListCoroutines.ToArray())
 			{
-				if (coroutine.owner.destroyed || !coroutine.owner.gameObject.activeInHierarchy) ListCoroutines.Remove(coroutine);
+				if (coroutine.stopped || coroutine.owner.destroyed || !coroutine.owner.gameObject.activeInHierarchy) ListCoroutines.Remove(coroutine);
 				else if (Time.time + 0.0001f >= coroutine.wake && !Step(coroutine)) ListCoroutines.Remove(coroutine);
 			}
 			Input.key = null;
