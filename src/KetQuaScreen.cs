@@ -102,12 +102,18 @@ public class KetQuaScreen : ScreenBase
 		{
 			var star = ListStars[i];
 			star.gameObject.SetActive(true);
-			var tween_position = star.gameObject.AddComponent<TweenPosition>();
+			var tween_position = star.gameObject.GetComponent<TweenPosition>();
+			if (tween_position == null)
+				tween_position = star.gameObject.AddComponent<TweenPosition>();
+			tween_position.ResetToBeginning();
 			tween_position.from = ListStarStartPositions[i];
 			tween_position.to = ListStarEndPositions[i];
 			tween_position.duration = 0.2f;
 			tween_position.PlayForward();
-			var tween_scale = star.gameObject.AddComponent<TweenScale>();
+			var tween_scale = star.gameObject.GetComponent<TweenScale>();
+			if (tween_scale == null)
+				tween_scale = star.gameObject.AddComponent<TweenScale>();
+			tween_scale.ResetToBeginning();
 			tween_scale.from = new Vector3(3.2f, 3.2f, 1f);
 			tween_scale.to = Vector3.one;
 			tween_scale.duration = 0.2f;
