@@ -82,8 +82,8 @@ public class IntroScreen : ScreenBase {
 	}
 	
 	/// <summary>
-	/// A tap skips the sequence; the coroutine keeps running and will call SetScreen again when it
-	/// ends.
+	/// A tap skips the sequence; leaving the screen ends its coroutine, so it doesn't call SetScreen
+	/// again.
 	/// </summary>
 	void OnClick() 
 	{
