@@ -33,11 +33,11 @@ public class StarController : MonoBehaviour {
 		tween_rotation.ResetToBeginning();
 		tween_rotation.PlayForward();
 		
-		TweenPosition tween_positon = GetComponent<TweenPosition>();
+		TweenPosition tween_position = GetComponent<TweenPosition>();
 		// The flight starts from wherever the star sits now, so the start is set at hit time, not
 		// in the inspector.
-		tween_positon.from = transform.localPosition;
-		tween_positon.to = new Vector3(5, 12, 0);
-		tween_positon.PlayForward();
+		tween_position.from = transform.localPosition;
+		tween_position.to = new Vector3(5, 12, 0);
+		tween_position.PlayForward();
 	}
 }
