@@ -95,9 +95,8 @@ public class SoundManager : MonoBehaviour
         {
             return;
         }
-        AudioSource audio_source;
         // One shared source, so a new effect cuts off the one still playing.
-        audio_source = gameObject.GetComponent<AudioSource>();
+        AudioSource audio_source = gameObject.GetComponent<AudioSource>();
         audio_source.loop = false;
         if (sound_type == SOUND.SLIDE_SOUND)
         {
